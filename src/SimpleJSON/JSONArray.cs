@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace SimpleJSON
+{
+    /// <summary>
+    /// JSON array node. String keys are ignored, so every keyed write appends.
+    /// </summary>
+    public class JSONArray : JSONNode, IEnumerable
+    {
+        private List<JSONNode> m_List = new List<JSONNode>();
+        public override JSONNode this[int aIndex]
+        {
+            get
+            {
+                // An out-of-range read returns a JSONLazyCreator tied to this array instead of
+                // throwing.
+                if (aIndex < 0 || aIndex >= m_List.Count)
+                    return new JSONLazyCreator(this);
+                return m_List[aIndex];
+            }
+            set
+            {
+                // Any out-of-range index appends, so arr[-1] = x pushes x onto the end.
+                if (aIndex < 0 || aIndex >= m_List.Count)
+                    m_List.Add(value);
+                else
+                    m_List[aIndex] = value;
+            }
+        }
+        public override JSONNode this[string aKey]
+        {
+            get { return new JSONLazyCreator(this); }
+            set { m_List.Add(value); }
+        }
+        public override int Count
+        {
+            get { return m_List.Count; }
+        }
+
+        public override void Add(string aKey, JSONNode aItem)
+        {
+            m_List.Add(aItem);
+        }
+        public override JSONNode Remove(int aIndex)
+        {
+            // An out-of-range removal returns null and leaves the list unchanged.
+            if (aIndex < 0 || aIndex >= m_List.Count)
+                return null;
+            JSONNode tmp = m_List[aIndex];
+            m_List.RemoveAt(aIndex);
+            return tmp;
+        }
+        public override JSONNode Remove(JSONNode aNode)
+        {
+            // Returns the argument whether or not it was in the list.
+            m_List.Remove(aNode);
+            return aNode;
+        }
+
+        public override IEnumerable<JSONNode> Childs
+        {
+            get
+            {
+                foreach (JSONNode N in m_List)
+                    yield return N;
+            }
+        }
+        public IEnumerator GetEnumerator()
+        {
+            foreach (JSONNode N in m_List)
+                yield return N;
+        }
+        public override string ToString()
+        {
+            string tmp = "[ ";
+            foreach (JSONNode N in m_List)
+            {
+                // A length above 2 means an element follows the opening "[ ", so a separator is
+                // needed.
+                if (tmp.Length > 2)
+                    tmp += ", ";
+                tmp += N.ToString();
+            }
+            tmp += " ]";
+            return tmp;
+        }
+        public override string ToString(string aPrefix)
+        {
+            string tmp = "[ ";
+            foreach (JSONNode N in m_List)
+            {
+                if (tmp.Length > 3)
+                    tmp += ", ";
+                tmp += "\n" + aPrefix + "   ";
+                tmp += N.ToString(aPrefix + "   ");
+            }
+            tmp += "\n" + aPrefix + "]";
+            return tmp;
+        }
+        public override void Serialize(System.IO.BinaryWriter aWriter)
+        {
+            // Layout is the array tag byte, then the Int32 count, then each child in order.
+            aWriter.Write((byte)JSONBinaryTag.Array);
+            aWriter.Write(m_List.Count);
+            for (int i = 0; i < m_List.Count; i++)
+            {
+                m_List[i].Serialize(aWriter);
+            }
+        }
+    }
+}
