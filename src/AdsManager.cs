@@ -52,6 +52,7 @@ public class AdsManager : MonoBehaviour {
 		// When no ad is ready nothing is shown and addCheckedOut stays 0.
 		if(Advertisement.IsReady(zone)){
 			Advertisement.Show(zone, options);
+			StartCoroutine(WaitForAd());
 		}
 		
 	}

@@ -55,9 +55,7 @@ public class AvailableItem : MonoBehaviour {
 				aux = ShopItems.instance.getShopItem(type, 0);
 				img.sprite = aux.itemImage;
 				img.SetNativeSize();
-				// Shield looks up its own price, not a separate consumable entry as the other
-				// items do.
-				amount.text = ShopItems.instance.getPrice(itemType.shield).ToString();
+				amount.text = ShopItems.instance.getPrice(itemType.shieldConsume).ToString();
 				if(coin != null){
 					coin.SetActive(true);
 				}

@@ -11,7 +11,7 @@ public class ContinuousRotation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Y and z turn 6 degrees per second per RPM (360 / 60).
-		transform.Rotate (Mathf.Repeat (Time.time * xRPM, 1) ,6 * yRPM * Time.deltaTime,6 * zRPM * Time.deltaTime);
+		// Each axis turns 6 degrees per second per RPM (360 / 60).
+		transform.Rotate (6 * xRPM * Time.deltaTime ,6 * yRPM * Time.deltaTime,6 * zRPM * Time.deltaTime);
 	}
 }

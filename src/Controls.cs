@@ -122,10 +122,9 @@ public class Controls : MonoBehaviour {
 					// Each shell is offset by up to 70 pixels on each screen axis around the
 					// pointer.
 					Ray shotRay = camera.ScreenPointToRay(new Vector3(origin.x + Random.RandomRange(-shotgunScatter,shotgunScatter), origin.y + Random.RandomRange(-shotgunScatter,shotgunScatter), origin.z) );
-					// The first shell that hits nothing ends the whole volley and this frame's
-					// Update, so later shells are not cast.
+					// A shell that hits nothing is skipped; the later shells are still cast.
 					if (!Physics.Raycast (shotRay, out hit, 100)) {
-						return;
+						continue;
 					}
 					if(hit.collider.gameObject.tag == "Enemy"){
 						hit.collider.SendMessage("Damage",WeaponsController.instance.shotgunDmg * GameController.instance.baseDmg, SendMessageOptions.DontRequireReceiver);
@@ -196,10 +195,9 @@ public class Controls : MonoBehaviour {
 				for (int i = 0; i < shotgunShells; i++) {
 					RaycastHit hit;
 					Ray shotRay = camera.ScreenPointToRay(new Vector3(origin.x + Random.RandomRange (-shotgunScatter, shotgunScatter), origin.y + Random.RandomRange (-shotgunScatter, shotgunScatter), origin.z));
-					// One missing pellet stops the rest of the spread, and the camera shake below
-					// is then skipped.
+					// A missing pellet is skipped; later pellets and the shake below still run.
 					if (!Physics.Raycast (shotRay, out hit, 100)) {
-						return;
+						continue;
 					}
 					if (hit.collider.gameObject.tag == "Enemy") {
 						hit.collider.SendMessage ("Damage", WeaponsController.instance.laserDmg * GameController.instance.baseDmg, SendMessageOptions.DontRequireReceiver);

@@ -9,7 +9,7 @@ public class DamageFlash : MonoBehaviour {
 	float flashTime = .1f;
 	float backFlashTime = .1f;
 	float timeCounter = 0;
-	bool flash = true;
+	bool flash;
 	bool flashing;
 	bool backFlashing;
 	
@@ -23,7 +23,6 @@ public class DamageFlash : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// flash starts true, so the object also flashes once without Flash being called.
 		if(flash){
 			timeCounter += Time.deltaTime;
 

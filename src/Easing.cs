@@ -25,7 +25,7 @@ public class Easing : MonoBehaviour {
 			result = Mathf.Pow (Mathf.Sin (t * Mathf.PI * 0.5f), 2);
 			break;
 		case EaseTransition.easeInOutQuad:
-			result = t * t * (10 - 6 * t);
+			result = t * t * t * (t * (6 * t - 15) + 10);
 			break;
 		}
 		return result;

@@ -58,6 +58,7 @@ public class FloatingEffect : MonoBehaviour {
 			if(!repeating){
 				leftRight = false;
 				upDown = false;
+				rightLeft = false;
 			}
 		}
 	}

@@ -13,6 +13,7 @@ public class Jumper : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		oriPos = transform.position;
 		upDownEffect ();
 	}
 	
@@ -22,13 +23,13 @@ public class Jumper : MonoBehaviour {
 
 		if (internalTimer >= frequency) {
 			Vector3 pose = upDownBezier.GetPointAtTime (0);
-			transform.position = new Vector3(transform.position.x, transform.position.y+pose.y, transform.position.z);
+			transform.position = new Vector3(transform.position.x, oriPos.y+pose.y, transform.position.z);
 			internalTimer = 0;
 		} else {
 
 			float perc = internalTimer / frequency;
 			Vector3 pose = upDownBezier.GetPointAtTime (perc);
-			transform.position = new Vector3(transform.position.x, transform.position.y+pose.y, transform.position.z);
+			transform.position = new Vector3(transform.position.x, oriPos.y+pose.y, transform.position.z);
 
 		}
 	}

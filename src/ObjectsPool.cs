@@ -30,12 +30,6 @@ public class ObjectsPool : MonoBehaviour {
 
 	private IEnumerator createObjects(){
 
-		if(LoadingController.instance != null){
-			// This extra tick is not part of the poolSize registered in checkLoadAmount, so the
-			// loaded count ends one above the registered amount.
-			LoadingController.instance.addLoadedObject(1);
-		}
-
 		pool = new List<GameObject>();
 		for(int i = 0; i < poolSize; i++){
 			GameObject go = Instantiate(shotsParticles) as GameObject;

@@ -237,16 +237,16 @@ public class ProceduralLevelCreation : MonoBehaviour {
 		}
 
 		// Position is length times (queue count plus currentLevel) along direction, e.g. length
-		// 10, 2 queued, level 3 gives 50 units. It always uses possibleLevels[possibility].length,
-		// even when possibility indexed divisions, so possibleLevels must have at least as many
-		// entries.
-		newProcedural.transform.position = new Vector3(direction.x*possibleLevels[possibility].length*(procedural.Count + GameController.instance.currentLevel), 
-		                                               direction.y*possibleLevels[possibility].length*(procedural.Count + GameController.instance.currentLevel), 
-		                                               direction.z*possibleLevels[possibility].length*(procedural.Count + GameController.instance.currentLevel));
+		// 10, 2 queued, level 3 gives 50 units. The length is the picked segment's own: divCounter
+		// is 0 only when a division was picked.
+		float length = divCounter == 0 ? divisions[possibility].length : possibleLevels[possibility].length;
+		newProcedural.transform.position = new Vector3(direction.x*length*(procedural.Count + GameController.instance.currentLevel), 
+		                                               direction.y*length*(procedural.Count + GameController.instance.currentLevel), 
+		                                               direction.z*length*(procedural.Count + GameController.instance.currentLevel));
 
 
 		newProcedural.SetActive(true);
-		proceduralObjects newobj = new proceduralObjects(newProcedural, possibleLevels[possibility].length);
+		proceduralObjects newobj = new proceduralObjects(newProcedural, length);
 		procedural.Add(newobj);
 	}
 }

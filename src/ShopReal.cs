@@ -117,6 +117,7 @@ public class ShopReal : MonoBehaviour {
 		if (AdsManager.instance.addCheckedOut == 3) 
 		{
 			GenericWindow.instance.setWindow ("An error has ocurred while showing the ad, try again later", failedPurchase);
+			GenericWindow.instance.showWindow ();
 		}
 
 		AdsManager.instance.addCheckedOut = 0;

@@ -458,8 +458,7 @@ public class ShopUI : MonoBehaviour
 	}
 
     /// <summary>
-    /// Button index to type does not follow setDmgItems' order: index 3 is timer and 4 is shield,
-    /// while setDmgItems shows shield in slot 3 and timer in slot 4.
+    /// Button index to type follows setDmgItems' order: index 3 is shield and 4 is timer.
     /// </summary>
     public void buyItem(int i)
     {
@@ -476,10 +475,10 @@ public class ShopUI : MonoBehaviour
             case 2:
                 type = itemType.laser;
                 break;
-            case 4:
+            case 3:
                 type = itemType.shield;
                 break;
-            case 3:
+            case 4:
                 type = itemType.timer;
                 break;
 

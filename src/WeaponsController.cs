@@ -207,11 +207,10 @@ public class WeaponsController : MonoBehaviour {
 		currentTimeduration = timeDuration;
 		GameController.instance.timeStopped = true;
 		
-		// Slow time is priced through the timer entry, not a separate consume entry.
-		int price = ShopItems.instance.getPrice(itemType.timer);
+		int price = ShopItems.instance.getPrice(itemType.timerConsume);
 		GameController.instance.removeCoin(price);
 		GameController.instance.addExperience(price, 1);
-		ShopItems.instance.setPrice(itemType.timer, price+increasePerConsume);
+		ShopItems.instance.setPrice(itemType.timerConsume, price+increasePerConsume);
 		UIController.instance.showFeedback("SLOW TIME!",new Color(0.8f,0.8f,1f));
 
 		if(timeSound != null)

@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi
+{
+	/// <summary>
+	/// Receives the results of AppStateClient calls.
+	/// </summary>
+	public interface OnStateLoadedListener
+	{
+	}
+}
