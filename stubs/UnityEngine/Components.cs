@@ -261,14 +261,13 @@ namespace UnityEngine
 
 		internal static void step(float dt)
 		{
-			List<Collider> colliders = active();
-			foreach (Collider c in colliders)
+			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
 			{
-				Rigidbody rb = c.GetComponent<Rigidbody>();
-				if (rb == null || rb.isKinematic) continue;
+				if (rb.isKinematic) continue;
 				if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f, 0) * dt;
 				rb.transform.position += rb.velocity * dt;
 			}
+			List<Collider> colliders = active();
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			foreach (Collider trigger in colliders)
 			{

@@ -73,15 +73,17 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>Clicks the active Button with that object name, then runs a frame; refused unless it can be clicked.</summary>
-		public static bool Click(string name)
+		/// <summary>Clicks the active Button with that object name (the nth of that name as show lists them), then
+		/// runs a frame; refused unless it can be clicked.</summary>
+		public static bool Click(string name, int nth = 1)
 		{
 			Button found = null;
 			foreach (GameObject go in Engine.objects)
 			{
 				if (go.destroyed || go.name != name || !go.live || !go.activeInHierarchy) continue;
 				found = go.GetComponent<Button>();
-				if (found != null) break;
+				if (found != null && --nth == 0) break;
+				found = null;
 			}
 			if (found == null || !found.interactable || !found.enabled)
 			{
@@ -129,7 +131,7 @@ namespace UnityEngine
 				if (!mb.destroyed) Engine.call(mb, "OnApplicationQuit");
 		}
 
-		/// <summary>wait SECONDS | tap X Y | press X Y | release | click NAME | key NAME | show | quit</summary>
+		/// <summary>wait SECONDS | tap X Y | press X Y | release | click NAME [N] | key NAME | show | quit</summary>
 		public static void Run(TextReader input)
 		{
 			Engine.finishFrame();
@@ -146,7 +148,11 @@ namespace UnityEngine
 					case "tap": if (n.Length == 2) Tap(n[0], n[1]); else log("usage: tap X Y"); break;
 					case "press": if (n.Length == 2) Press(n[0], n[1]); else log("usage: press X Y"); break;
 					case "release": Release(); break;
-					case "click": Click(arg); break;
+					case "click":
+						int nth;
+						int space = arg.LastIndexOf(' ');
+						if (space > 0 && int.TryParse(arg.Substring(space + 1), out nth)) Click(arg.Substring(0, space), nth); else Click(arg);
+						break;
 					case "key":
 						KeyCode k;
 						if (Enum.TryParse(arg, out k)) Key(k); else log("unknown key " + arg);
