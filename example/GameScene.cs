@@ -50,8 +50,11 @@ public static class GameScene {
 		ui.healthBar = Bar("HealthBar", canvas);
 		ui.satelliteBar = Bar("SatelliteBar", canvas, 0);
 		ui.satelliteButton = Btn("Satellite", canvas, "Satellite", weapons.activateSatellite);
-		ui.slots = new ButtonCooldown[]{ PowerSlot(canvas, 0), PowerSlot(canvas, 1), PowerSlot(canvas, 2) };
-		ui.items = new itemType[]{ itemType.shotgun, itemType.laser, itemType.bomb };
+		ui.items = new itemType[]{ itemType.shotgun, itemType.laser, itemType.bomb, itemType.shield, itemType.timer, itemType.heal };
+		ui.slots = new ButtonCooldown[ui.items.Length];
+		for(int i = 0; i < ui.slots.Length; i++){
+			ui.slots[i] = PowerSlot(canvas, i);
+		}
 		Window(canvas);
 
 		EnemySpawnHandler spawn = Add<EnemySpawnHandler>("EnemySpawnHandler");

@@ -71,9 +71,10 @@ public static class MenuScene {
 		shop.BosstersShopPanel = Inactive(Obj("BoostersShopPanel", shop.ShopPanel));
 		shop.PacksShopPanel = Inactive(Obj("PacksShopPanel", shop.ShopPanel));
 		Btn("ShopButton", canvas, "Shop", () => { shop.ShopPanel.SetActive(true); ui.prepareShop(); });
-		Btn("UpgradesTab", shop.ShopPanel, "Upgrades", shop.EnterUpdateShop);
-		Btn("BoostersTab", shop.ShopPanel, "Boosters", shop.EnterBoostersShop);
-		Btn("PacksTab", shop.ShopPanel, "Packs", shop.EnterPacksShop);
+		Btn("ShopHome", shop.ShopPanel, "Shop", shop.EnterMainShopPanel);
+		Btn("UpgradesTab", shop.ShopPanel, "Upgrades", shop.EnterUpdateShop).onClick.AddListener(() => ui.setFront(shop.UpgradeShopPanel));
+		Btn("BoostersTab", shop.ShopPanel, "Boosters", shop.EnterBoostersShop).onClick.AddListener(() => ui.setFront(shop.BosstersShopPanel));
+		Btn("PacksTab", shop.ShopPanel, "Packs", shop.EnterPacksShop).onClick.AddListener(() => ui.setFront(shop.PacksShopPanel));
 		Btn("ShopBack", shop.ShopPanel, "Back", shop.BackButton);
 		ui.txt_coins = Txt("Coins", shop.ShopPanel, "0");
 		ui.txt_momPoints = Txt("MOMPoints", shop.ShopPanel, "0");

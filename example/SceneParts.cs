@@ -252,7 +252,10 @@ public static class SceneParts {
 			Group("Extra Slot", itemType.slotSpace,
 				Lvl(2, "slotSpace", "A second power-up slot", 0, 50),
 				Lvl(3, "slotSpace", "A third power-up slot", 0, 100),
-				Lvl(4, "slotSpace", "All slots open"))
+				Lvl(4, "slotSpace", "A fourth power-up slot", 0, 150),
+				Lvl(5, "slotSpace", "A fifth power-up slot", 0, 200),
+				Lvl(6, "slotSpace", "A sixth power-up slot", 0, 250),
+				Lvl(7, "slotSpace", "All slots open"))
 		};
 	}
 }

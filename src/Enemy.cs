@@ -50,6 +50,8 @@ public class Enemy : vp_DamageHandler {
 	public override void Die(){
 		GameController.instance.addCoin(coins);
 		GameController.instance.addExperience(experience, 1);
+		GameController.instance.kills++;
+		GameController.instance.killCoins += coins;
 		if(coinDrop != null){
 			GameObject drop = Instantiate(coinDrop, transform.position, Quaternion.identity) as GameObject;
 			drop.GetComponent<ItemDrop>().setAmount(coins);

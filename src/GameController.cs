@@ -20,6 +20,9 @@ public class GameController : MonoBehaviour {
 	public int currentHealth;
 	public int coins;
 	public int experience;
+	public int kills;
+	public int killCoins;
+	public static int runs;
 
 	public bool invulnerable;
 	public bool timeStopped;
@@ -32,6 +35,7 @@ public class GameController : MonoBehaviour {
 	public float expScale = 1.1f;
 
 	float levelTimer;
+	float startTime;
 
 	void Awake(){
 		instance = this;
@@ -44,6 +48,8 @@ public class GameController : MonoBehaviour {
 		coins = (int)Unibiller.GetCurrencyBalance("Coins");
 		currentHealth = maxHealth;
 		newCamPos = camera.transform.position;
+		startTime = Time.time;
+		runs++;
 		AnalyticsController.analyticsStartGame();
 	}
 
@@ -128,9 +134,21 @@ public class GameController : MonoBehaviour {
 		GameProgress gameProgress = ProgressController.instance.currentGeneralProgress.gameProgress;
 		gameProgress.highlestLevel = System.Math.Max(gameProgress.highlestLevel, currentLevel);
 		gameProgress.highestExperience = System.Math.Max(gameProgress.highestExperience, experience);
+		gameProgress.highestKills = System.Math.Max(gameProgress.highestKills, kills);
 		ProgressController.instance.save(ProgressController.instance.currentGeneralProgress);
 
+		float seconds = Time.time - startTime;
+		AnalyticsController.analyticsGameOver(currentLevel, experience, gameProgress.highlestLevel, kills, slotItem(0), slotItem(1), slotItem(2), runs, 0, seconds);
+		AnalyticsController.analyticsMoneyPerGame(killCoins, seconds);
+
 		SceneFadeInOut.fadeInOut.EndScene("Menu");
+	}
+
+	/// <summary>
+	/// The item of an open slot; a closed one is reported as the pistol, which analytics shows as "-".
+	/// </summary>
+	itemType slotItem(int i){
+		return i < CurrentStats.instance.currentSlots ? UIController.instance.items[i] : itemType.pistol;
 	}
 
 	/// <summary>

@@ -93,7 +93,11 @@ public class UIController : MonoBehaviour {
 			}
 		}
 
-		satelliteButton.interactable = GameController.instance.satelliteResetCount >= WeaponsController.instance.satelliteRequirement && !Controls.instance.satellite;
+		bool satelliteReady = GameController.instance.satelliteResetCount >= WeaponsController.instance.satelliteRequirement && !Controls.instance.satellite;
+		if(satelliteReady && !satelliteButton.interactable){
+			AudioSource.PlayClipAtPoint(WeaponsController.instance.satelliteReady, GameController.instance.camera.transform.position);
+		}
+		satelliteButton.interactable = satelliteReady;
 	}
 
 	/// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Analytics;
 using Xunit;
 
 public class RunTests : Fixture
@@ -54,6 +55,8 @@ public class RunTests : Fixture
 		Load("Game", 1);
 		Hush();
 		GameController gc = GameController.instance;
+		EnemyPool.instance.getAvailableEnemy(0).SetActive(true);
+		EnemySpawnHandler.instance.DamageAllEnemies();
 		GameObject shooter = EnemyPool.instance.getAvailableShooter(0);
 		shooter.SetActive(true);
 		Host.Wait(2.7f);
@@ -72,7 +75,12 @@ public class RunTests : Fixture
 		Assert.Empty(Active(EnemyPool.instance));
 		GameProgress saved = JsonUtility.FromJson<GeneralProgress>(File.ReadAllText(Path.Combine(dataPath, "progress.json"))).gameProgress;
 		Assert.Equal(3, saved.highlestLevel);
-		Assert.Equal(42, saved.highestExperience);
+		Assert.Equal(5 + 42, saved.highestExperience);
+		IDictionary<string, object> over = Analytics.events.Single(e => e.Key == "gameOver").Value;
+		Assert.Equal(1f, over["Kills"]);
+		Assert.Equal("shotgun", over["Item 1"]);
+		Assert.Equal("-", over["Item 2"]);
+		Assert.Equal(10, Analytics.events.Single(e => e.Key == "Money Per Game").Value["Coins"]);
 		Host.Wait(5);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Empty(Host.errors);

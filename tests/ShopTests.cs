@@ -148,16 +148,15 @@ public class ShopTests : Fixture
 	[Fact]
 	public void ExtraSlotRaisesSlotsUntilSoldOut()
 	{
-		Unibiller.CreditBalance("MOM Points", 150);
+		Unibiller.CreditBalance("MOM Points", 750);
 		Load("Menu");
 		Open("UpgradesTab");
-		Assert.Equal("50", Price("ExtraSlot").text);
-		Assert.True(Buy("ExtraSlot"));
-		Assert.Equal(2, CurrentStats.instance.currentSlots);
-		Assert.Equal(100m, Bal("MOM Points"));
-		Assert.Equal("100", Price("ExtraSlot").text);
-		Assert.True(Buy("ExtraSlot"));
-		Assert.Equal(3, CurrentStats.instance.currentSlots);
+		for (int slots = 2; slots <= 6; slots++)
+		{
+			Assert.Equal((50 * (slots - 1)).ToString(), Price("ExtraSlot").text);
+			Assert.True(Buy("ExtraSlot"));
+			Assert.Equal(slots, CurrentStats.instance.currentSlots);
+		}
 		Assert.Equal(0m, Bal("MOM Points"));
 		Assert.True(SoldOut(GameObject.Find("ExtraSlot")));
 		Assert.False(Host.Click("ExtraSlot"));
@@ -170,12 +169,14 @@ public class ShopTests : Fixture
 		Load("Menu");
 		Shop s = Shop.instance;
 		GameObject[] panels = { s.MainShopPanel, s.UpgradeShopPanel, s.BosstersShopPanel, s.PacksShopPanel };
-		string[] tabs = { "ShopButton", "UpgradesTab", "BoostersTab", "PacksTab" };
+		string[] tabs = { "ShopButton", "UpgradesTab", "BoostersTab", "PacksTab", "ShopHome" };
 		for (int i = 0; i < tabs.Length; i++)
 		{
 			Assert.True(Host.Click(tabs[i]));
-			Assert.Equal(Enumerable.Range(0, 4).Select(j => j == i), panels.Select(p => p.activeSelf));
+			Assert.Equal(Enumerable.Range(0, 4).Select(j => j == i % 4), panels.Select(p => p.activeSelf));
+			if (i % 4 > 0) Assert.Same(panels[i].transform, s.ShopPanel.transform.GetChild(s.ShopPanel.transform.childCount - 1));
 		}
+		Assert.Null(GameObject.Find("Upgrade0"));
 		Assert.True(Host.Click("ShopBack"));
 		Assert.False(s.ShopPanel.activeSelf);
 		Assert.Equal(new[] { true, false, false, false }, panels.Select(p => p.activeSelf));

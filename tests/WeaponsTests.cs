@@ -125,10 +125,12 @@ public class WeaponsTests : Fixture
 	[Fact]
 	public void ShieldAbsorbsBulletUntilItRunsOut()
 	{
-		Game(100);
+		Game(100, 6);
 		EnemyShoot gun = EnemyPool.instance.getAvailableShooter(0).GetComponent<EnemyShoot>();
-		Wc.activateShield();
+		Assert.True(Host.Click("Slot3"));
 		Assert.Equal(65, Gc.coins);
+		Assert.Equal("SHIELD!", UIController.instance.feedbackText.text);
+		Assert.Contains("sound shield", output.ToString());
 		gun.fire(Camera.main.transform.position);
 		Host.Wait(2);
 		Assert.Equal(100, Gc.currentHealth);
@@ -145,14 +147,14 @@ public class WeaponsTests : Fixture
 	[Fact]
 	public void HealRestoresHealthOnlyWhenHurt()
 	{
-		Game(100);
+		Game(100, 6);
+		Assert.False(Host.Click("Slot5"));
 		Gc.takeDamage(40, false);
 		Assert.Equal(0.6f, UIController.instance.healthBar.fillAmount, 3);
-		Wc.activateHeal();
+		Host.Frame();
+		Assert.True(Host.Click("Slot5"));
 		Assert.Equal(100, Gc.currentHealth);
 		Assert.Equal(1f, UIController.instance.healthBar.fillAmount);
-		Assert.Equal(70, Gc.coins);
-		Wc.activateHeal();
 		Assert.Equal(70, Gc.coins);
 		Assert.Equal(32, ShopItems.instance.getPrice(itemType.heal));
 		Assert.Empty(Host.errors);
@@ -162,8 +164,9 @@ public class WeaponsTests : Fixture
 	[Fact]
 	public void SlowTimeChargesConsumeEntry()
 	{
-		Game(100);
-		Wc.activateTime();
+		Game(100, 6);
+		Assert.True(Host.Click("Slot4"));
+		Assert.Contains("sound slowTime", output.ToString());
 		Host.Frame();
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Equal(60, Gc.coins);
@@ -188,6 +191,7 @@ public class WeaponsTests : Fixture
 		Gc.addExperience(1, 1);
 		Host.Frame();
 		Assert.True(Host.Click("Satellite"));
+		Assert.Single(output.ToString().Split('\n'), l => l.Trim() == "sound satelliteReady");
 		Assert.True(Ctl.satellite);
 		Enemy e = Foe(5, 3);
 		Vector3 p = At(e);
