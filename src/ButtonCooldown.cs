@@ -114,15 +114,15 @@ public class ButtonCooldown : MonoBehaviour
 
 	public void setTemporaryUsageCooldown(float useTime, float cooldownTime)
 	{
-		tempUsageTime = useTime;
-
 		tempCooldownTime = cooldownTime;
 
 		tempActive = true;
 
 		usage ();
 
-		// Must follow usage(), which resets currentUsageTime to usageTime.
+		// Must follow usage(), which resets currentUsageTime and tempUsageTime to usageTime.
+		tempUsageTime = useTime;
+
 		currentUsageTime = useTime;
 	}
 
@@ -333,6 +333,8 @@ public class ButtonCooldown : MonoBehaviour
 				button.interactable = false;
 
 				cooldownImage.gameObject.SetActive (false);
+
+				itemReady = false;
 			}
 
 			if (button.interactable) 

@@ -89,6 +89,7 @@ public class CameraController : MonoBehaviour
         originalCamPos = GameController.instance.newCamPos;
         shakeCameraEffect = true;
         stopShakingTimer = time;
+        stopShakingCurrentTimer = 0f;
         effectMultiplier = multiplier;
         shakeFadeOff = fadeOff;
     }

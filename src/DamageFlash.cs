@@ -63,5 +63,7 @@ public class DamageFlash : MonoBehaviour {
 	public void Flash() {
 		flash = true;
 		flashing = true;
+		backFlashing = false;
+		timeCounter = 0;
 	}
 }

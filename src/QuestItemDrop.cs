@@ -15,9 +15,10 @@ public class QuestItemDrop : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
+        // OnEnable ran first, so only the representation it picked stays shown.
         for (int i = 0; i < itemRepresentation.Length; i++)
         {
-            itemRepresentation[i].SetActive(false);
+            itemRepresentation[i].SetActive(generateQuestItem && i == questItemIndex);
         }
     }
 

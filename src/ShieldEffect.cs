@@ -80,6 +80,7 @@ public class ShieldEffect : MonoBehaviour {
 		gameObject.SetActive(true);
 		setShieldLevels = 1;
 		shieldSpiked = false;
+		currentFadeTime = 0;
 		shieldImage = GetComponent<Image>();
 		originalShieldLevels = shieldImage.color.a;
 		if(randomRotate){

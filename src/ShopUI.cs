@@ -198,7 +198,7 @@ public class ShopUI : MonoBehaviour
                 break;
         }
 
-        // Later buyAmmo calls look items up with this type, so it must match the list on screen.
+        // buyAmmo sets the same type again from selectedAmmoType, as a cancelled confirm may change it.
         selectedItemType = type;
         //destroys childs
         for (int i = ammoItems.ammoContainer.transform.childCount - 1; i >= 0; i--)
@@ -543,6 +543,8 @@ public class ShopUI : MonoBehaviour
 
     public void buyAmmo(int lvl)
     {
+        // The ammo types follow shotgunAmmo in itemType in the order of selectedAmmoType.
+        selectedItemType = itemType.shotgunAmmo + selectedAmmoType;
         selectedItem = ShopItems.instance.getShopItem(selectedItemType, lvl);
         // selectedQuantity is set only here, so a later upgrade or consumable purchase reuses the
         // last ammo amount.

@@ -320,6 +320,7 @@ public class WeaponsController : MonoBehaviour {
 			if(currentShieldDuration <= 0){
 				GameController.instance.invulnerable = false;
 				shieldEffect.gameObject.SetActive(false);
+				activeShield = false;
 			}
 		}
 

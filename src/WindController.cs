@@ -23,8 +23,8 @@ public class WindController : MonoBehaviour {
 		}
 
 		if(initAngle != endAngle){
-			// Lerping by deltaTime eases toward the target.
-			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, new Vector3(0, endAngle, 0), Time.deltaTime);
+			// Lerping by deltaTime eases toward the target, the short way round.
+			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, new Vector3(0, transform.eulerAngles.y + Mathf.DeltaAngle(transform.eulerAngles.y, endAngle), 0), Time.deltaTime);
 
 			if(transform.eulerAngles.y == endAngle)
 				initAngle = endAngle;

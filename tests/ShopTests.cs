@@ -96,6 +96,7 @@ public class ShopTests : Fixture
 	public void AmmoTypesSwitchAndAPackSetsTheMaximum()
 	{
 		Unibiller.CreditBalance("MOM Points", 30);
+		Unibiller.CreditBalance("Coins", 20);
 		Load("Menu");
 		Open("BoostersTab");
 		Transform list = GameObject.Find("AmmoList").transform;
@@ -109,6 +110,7 @@ public class ShopTests : Fixture
 		Assert.Equal("bombAmmo1", slot(1).image.sprite.name);
 		Assert.Equal("20", slot(1).price.text);
 		Assert.False(slot(2).button.interactable);
+		Assert.True(Host.Click("Consumable0") && Host.Click("CancelBuy"));
 		slot(1).button.onClick.Invoke();
 		Assert.Equal("Carry 3 bombs", Confirm());
 		Assert.True(Host.Click("ConfirmBuy"));

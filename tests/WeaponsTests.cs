@@ -108,6 +108,26 @@ public class WeaponsTests : Fixture
 		Assert.Empty(Host.errors);
 	}
 
+	/// <summary>An affordable consumable hypergun slot skips its cooldown, locks while coins are short and comes back with them.</summary>
+	[Fact]
+	public void ConsumableHypergunSlotFollowsTheCoins()
+	{
+		Game(100, 3);
+		ButtonCooldown slot = UIController.instance.slots[0];
+		slot.setConsumable(true);
+		Host.Click("Slot0");
+		Host.Click("Slot1");
+		Host.Wait(5.2f);
+		Assert.True(slot.button.interactable);
+		Gc.removeCoin(40);
+		Host.Frame();
+		Assert.False(slot.button.interactable);
+		Gc.addCoin(40);
+		Host.Frame();
+		Assert.True(slot.button.interactable);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void BombClearsEnemies()
 	{
